@@ -1,0 +1,11 @@
+namespace VelviRio
+{
+	public interface IQuaraNexivationProducts
+	{
+		IQuaraNexivationProduct GetProduct(int iIndex);
+		int ProductsCount
+		{
+			get;
+		}
+	}
+}
