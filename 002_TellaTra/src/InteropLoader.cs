@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Reflection;
+using System.IO;
 
 namespace TellaTra
 {
@@ -34,9 +35,7 @@ namespace TellaTra
 
                 int commaIndex = args.Name.IndexOf(",");
                 string simpleName = commaIndex >= 0 ? args.Name.Substring(0, commaIndex) : args.Name;
-                // The directory is concatenated without a separator, so the stored folder value
-                // needs a trailing backslash for this path to resolve.
-                location = directory + simpleName + ".dll";
+                location = Path.Combine(directory, simpleName + ".dll");
                 try
                 {
                     executingAssembly = Assembly.LoadFrom(location);
