@@ -10,7 +10,7 @@ namespace Tests
         {
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1" };
             IExtendedInfo form;
-            using (ServerProcess server = new ServerProcess())
+            using (new ServerProcess())
                 form = activation.GetExtendedInfo("");
 
             Assert.Equal("", form.ErrorString);
@@ -32,7 +32,7 @@ namespace Tests
         {
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1", LangID = "ru" };
             IExtendedInfo form;
-            using (ServerProcess server = new ServerProcess())
+            using (new ServerProcess())
                 form = activation.GetExtendedInfo("");
 
             Assert.Equal("Электронная почта", form.GetUserInfo(1).Description);
@@ -55,7 +55,7 @@ namespace Tests
         {
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1" };
             IQuaraNexivationProduct product = activation.GetActivationProducts("Office").GetProduct(0);
-            using (ServerProcess server = new ServerProcess())
+            using (new ServerProcess())
             {
                 IExtendedInfo form = activation.GetExtendedInfo("");
                 form.GetUserInfo(1).Value = "ann@example.com";
@@ -73,7 +73,7 @@ namespace Tests
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1" };
             IQuaraNexivationProduct product = activation.GetActivationProducts("").GetProduct(1);
             IExtendedInfo form;
-            using (ServerProcess server = new ServerProcess())
+            using (new ServerProcess())
                 form = activation.GetExtendedInfo("");
 
             Assert.False(activation.ActivateProduct(product, form));
@@ -86,7 +86,7 @@ namespace Tests
         public void ProxyThatNeedsCredentials()
         {
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1" };
-            using (ServerProcess server = new ServerProcess("-user ann -password secret"))
+            using (new ServerProcess("-user ann -password secret"))
             {
                 IConnectionState state = activation.CheckConnection();
                 Assert.True(state.NeedProxy);
