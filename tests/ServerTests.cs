@@ -55,7 +55,7 @@ namespace Tests
         {
             QuaraNexivation activation = new QuaraNexivation { ProxyServer = "127.0.0.1" };
             IQuaraNexivationProduct product = activation.GetActivationProducts("Office").GetProduct(0);
-            using (new ServerProcess())
+            using (ServerProcess server = new ServerProcess())
             {
                 IExtendedInfo form = activation.GetExtendedInfo("");
                 form.GetUserInfo(1).Value = "ann@example.com";
