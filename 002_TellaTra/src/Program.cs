@@ -20,7 +20,11 @@ namespace TellaTra
                 else if (args[i] == "-proxy") activation.ProxyServer = args[++i];
                 else if (args[i] == "-user") activation.ProxyUser = args[++i];
                 else if (args[i] == "-password") activation.ProxyPassword = args[++i];
-                else if (args[i].Contains("=")) fields[args[i].Substring(0, args[i].IndexOf('='))] = args[i].Substring(args[i].IndexOf('=') + 1);
+                else if (args[i].Contains("="))
+                {
+                    string[] pair = args[i].Split(new[] { '=' }, 2);
+                    fields[pair[0]] = pair[1];
+                }
                 else client = args[i];
             }
 
