@@ -22,6 +22,7 @@ namespace TellaTra
             if (folderKey != null)
             {
                 InteropDirectories.Add((string)folderKey.GetValue(REG_FIELD_INTEROPS));
+                folderKey.Close();
             }
         }
 
