@@ -114,7 +114,7 @@ namespace Tests
         {
             string output;
             using (new ServerProcess())
-                output = ServerProcess.Mono("002_TellaTra/bin/Debug/net48/TellaTra.exe -proxy 127.0.0.1 email=ann@example.com").StandardOutput.ReadToEnd();
+                output = ServerProcess.Mono("TellaTra/bin/Debug/net48/TellaTra.exe -proxy 127.0.0.1 email=ann@example.com").StandardOutput.ReadToEnd();
 
             Assert.Contains("Product Office Translator: id OT-900", output);
             Assert.Contains("Product Web Dictionary: id WD-310", output);
