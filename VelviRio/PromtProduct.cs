@@ -19,7 +19,7 @@ namespace VelviRio
 			object ExpDate = null;
 			prod.GetTryPack(ref tryPackState, ref ExpDate);
 			}
-			catch(System.Exception ex)
+			catch(Exception)
 			{
 				return false;
 			}

@@ -155,12 +155,12 @@ namespace VelviRio
 			{
 				respons = (HttpWebResponse)request.GetResponse();
 				}
-			catch(System.Net.WebException ex)
+			catch(WebException ex)
 			{
 				exError = ex;
 				return "";
 			}
-			catch(System.Exception ex)
+			catch(Exception ex)
 			{
 				exError = ex;
 				return "";
@@ -171,7 +171,7 @@ namespace VelviRio
 			string strEncodings = "windows-1252";
 			if(strCulture == "ru") strEncodings = "windows-1251";
 			
-			Encoding	encode = System.Text.Encoding.GetEncoding(strEncodings);
+			Encoding	encode = Encoding.GetEncoding(strEncodings);
 			StreamReader reader = new StreamReader(stream, encode);
 			string strXML = reader.ReadToEnd();
 			respons.Close();
