@@ -28,27 +28,25 @@ namespace TellaTra
 
         public static Assembly AssemblyResolveCallBack(object sender, ResolveEventArgs args)
         {
-            Assembly executingAssembly = null;
+            Assembly loadedAssembly = null;
 
             foreach (var directory in InteropDirectories)
             {
-                string location = "";
-
                 int commaIndex = args.Name.IndexOf(",");
                 string simpleName = commaIndex >= 0 ? args.Name.Substring(0, commaIndex) : args.Name;
-                location = Path.Combine(directory, simpleName + ".dll");
+                string location = Path.Combine(directory, simpleName + ".dll");
                 try
                 {
-                    executingAssembly = Assembly.LoadFrom(location);
+                    loadedAssembly = Assembly.LoadFrom(location);
                     break;
                 }
                 catch (Exception)
                 {
-                    executingAssembly = null;
+                    loadedAssembly = null;
                 }
             }
 
-            return executingAssembly;
+            return loadedAssembly;
         }
 
         public static List<string> InteropDirectories
