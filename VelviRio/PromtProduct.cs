@@ -16,8 +16,8 @@ namespace VelviRio
 			strLicNumber=prod.SerialNumber;
 			strInstallCode=prod.ID;
 			strActivationURL = prod.get_Value("ActivationURL");
-			object ExpDate = null;
-			prod.GetTryPack(ref tryPackState, ref ExpDate);
+			object expDate = null;
+			prod.GetTryPack(ref tryPackState, ref expDate);
 			}
 			catch(Exception)
 			{

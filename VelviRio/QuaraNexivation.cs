@@ -104,9 +104,9 @@ namespace VelviRio
 			else
 				proxy.ActivationURI = prod.ActivationURL;
 
-			ExtendedInfo ex = (ExtendedInfo)exInfo;
+			ExtendedInfo extendedInfo = (ExtendedInfo)exInfo;
 			
-			string strInfo = proxy.Activate(prod.ProductID, prod.InstallCode, prod.LicNumber, ex.GetPairs());
+			string strInfo = proxy.Activate(prod.ProductID, prod.InstallCode, prod.LicNumber, extendedInfo.GetPairs());
 			if(strInfo.Length == 0)
 				return false;
 

@@ -90,10 +90,10 @@ namespace VelviRio
 			}
 		}
 			
-		internal string Activate(string strProdID, string strInsallCode, string strLicNumber, NameValueCollection colExtention)
+		internal string Activate(string strProdID, string strInstallCode, string strLicNumber, NameValueCollection colExtension)
 		{
 			Exception ex = null;
-			string strXML = GetServerData(GetActivateURL(strProdID, strLicNumber, strInsallCode, colExtention), ref ex);
+			string strXML = GetServerData(GetActivateURL(strProdID, strLicNumber, strInstallCode, colExtension), ref ex);
 			return strXML;
 		}
 		
@@ -103,14 +103,14 @@ namespace VelviRio
 			return strXML;
 		}
 		
-		private string GetActivateURL(string strProdID, string strLicNumber, string strInstallCode, NameValueCollection colExtention)
+		private string GetActivateURL(string strProdID, string strLicNumber, string strInstallCode, NameValueCollection colExtension)
 		{
 			string[] arr = new string[]{strProdID, strLicNumber, strInstallCode, strCulture};
 			StringBuilder str = new StringBuilder(strActivateUri);
 			
 			str.AppendFormat(c_strActivateFormat, arr);
-			for(int i=0; i< colExtention.Count; i++)
-				str.AppendFormat("&{0}={1}", colExtention.GetKey(i), colExtention.Get(i));
+			for(int i=0; i< colExtension.Count; i++)
+				str.AppendFormat("&{0}={1}", colExtension.GetKey(i), colExtension.Get(i));
 			
 			return str.ToString();
 		}
@@ -128,7 +128,7 @@ namespace VelviRio
 		{
 
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strURL);
-			HttpWebResponse respons = null;
+			HttpWebResponse response = null;
 			request.Credentials = CredentialCache.DefaultCredentials;
 			request.Timeout = 100000; 
 			request.AllowAutoRedirect = false;
@@ -153,7 +153,7 @@ namespace VelviRio
 
 			try
 			{
-				respons = (HttpWebResponse)request.GetResponse();
+				response = (HttpWebResponse)request.GetResponse();
 				}
 			catch(WebException ex)
 			{
@@ -166,15 +166,15 @@ namespace VelviRio
 				return "";
 			}
 
-			Stream	stream = respons.GetResponseStream();
+			Stream	stream = response.GetResponseStream();
 			
-			string strEncodings = "windows-1252";
-			if(strCulture == "ru") strEncodings = "windows-1251";
+			string strEncoding = "windows-1252";
+			if(strCulture == "ru") strEncoding = "windows-1251";
 			
-			Encoding	encode = Encoding.GetEncoding(strEncodings);
+			Encoding	encode = Encoding.GetEncoding(strEncoding);
 			StreamReader reader = new StreamReader(stream, encode);
 			string strXML = reader.ReadToEnd();
-			respons.Close();
+			response.Close();
 			reader.Close();
 	
 			return strXML;
