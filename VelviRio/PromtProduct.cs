@@ -16,10 +16,10 @@ namespace VelviRio
 			strLicNumber=prod.SerialNumber;
 			strInstallCode=prod.ID;
 			strActivationURL = prod.get_Value("ActivationURL");
-			object expDate = null;
-			prod.GetTryPack(ref tryPackState, ref expDate);
+			object ExpDate = null;
+			prod.GetTryPack(ref tryPackState, ref ExpDate);
 			}
-			catch(Exception)
+			catch(System.Exception ex)
 			{
 				return false;
 			}

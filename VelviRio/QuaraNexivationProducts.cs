@@ -21,10 +21,10 @@ namespace VelviRio
 				
 				for(short i=0; i<prodSession.Products.CountProducts;i++)
 				{
-					PromtProduct2Class prod = (PromtProduct2Class)(prodSession.Products.get_PromtProductByIndex(i));
+					PromtProduct2Class prod = (PromtProduct2Class)(prodSession.Products.get_PromtProductByIndex((int)i));
 					for(short j=0; j < prod.PromtProductClients.CountClients;j++)
 					{
-						PromtProductClient2Class client = (PromtProductClient2Class)(prod.PromtProductClients.get_PromtProductClient(j));
+						PromtProductClient2Class client = (PromtProductClient2Class)(prod.PromtProductClients.get_PromtProductClient((int)j));
 						if((strClient.Length == 0)||(client.Name == strClient))
 						{
 							PromtProduct pprod = new PromtProduct();
@@ -37,13 +37,13 @@ namespace VelviRio
 					}
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
 				if(prodSession != null)
-					Marshal.ReleaseComObject(prodSession);
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(prodSession);
 				return false;
 			}
-			Marshal.ReleaseComObject(prodSession);
+			System.Runtime.InteropServices.Marshal.ReleaseComObject(prodSession);
 			return true;
 		}
 
